@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NameCanvasTW : UnityEngine.MonoBehaviour
+{
+    [SerializeField] GameObject JP;
+    [SerializeField] GameObject TW;
+
+    void AWake()
+    {
+        // Only Chinese shows the TW panel; every other language gets JP.
+        if (Application.systemLanguage == SystemLanguage.Chinese)TW.SetActive(true);
+        else JP.SetActive(true);
+    }
+}
