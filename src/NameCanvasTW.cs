@@ -6,7 +6,7 @@ public class NameCanvasTW : UnityEngine.MonoBehaviour
     [SerializeField] GameObject JP;
     [SerializeField] GameObject TW;
 
-    void AWake()
+    void Awake()
     {
         // Only Chinese shows the TW panel; every other language gets JP.
         if (Application.systemLanguage == SystemLanguage.Chinese)TW.SetActive(true);

@@ -195,6 +195,15 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
     }
 
     /// <summary>
+    /// ChangeNameのコールバック
+    /// </summary>
+    /// <param name="message"></param>
+    void ChangeNameCallback(string message)
+    {
+        
+    }
+
+    /// <summary>
     /// ランキング情報を取得
     /// </summary>
     public void GetRankingData()

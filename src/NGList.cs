@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class NGList : MonoBehaviour
+{
+	// Banned words for names; the scene fills them.
+	public string[] ngword;
+}
