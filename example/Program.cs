@@ -34,13 +34,10 @@ static void Show(string step)
 	Console.WriteLine($"Lobi account: {SingletonMonoBehaviour<RankingManager>.Instance.CheckAccount()}, USERNAME: " +
 		$"{PlayerPrefs.GetString("USERNAME")}, MYR: {PlayerPrefs.GetString("MYR")}");
 	Console.WriteLine($"ranking canvas: {Find("RankingCanvas").activeSelf}, MyRankText: {Find("MyRankText").GetComponent<Text>().text}");
-	foreach (Transform row in Find("Content").transform)
-	{
-		var texts = row.gameObject.GetChildren().Select(t => t.GetComponent<Text>().text).ToArray();
-		var color = row.GetComponent<Image>().color;
-		if (texts[3] != "") Console.WriteLine($"  row {texts[0]} {texts[1]} {texts[2]} color ({color.r}, {color.g}, {color.b}, {color.a})");
-	}
+	foreach (var (texts, color) in Scenes.Rows().Where(r => r.texts[3] != ""))
+		Console.WriteLine($"  row {texts[0]} {texts[1]} {texts[2]} color ({color.r}, {color.g}, {color.b}, {color.a})");
 	Console.WriteLine($"ads: icon {Find("Icon").activeSelf}, icon 2 {Find("Icon2").activeSelf}, rectangle {Find("Rectangle").activeSelf}");
 	var banner = BannerCtrl.component;
-	Console.WriteLine(banner == null ? "banner: gone" : $"banner: at ({banner.GetComponent<RectTransform>().anchoredPosition.x}, {banner.GetComponent<RectTransform>().anchoredPosition.y})");
+	var position = banner == null ? default : banner.GetComponent<RectTransform>().anchoredPosition;
+	Console.WriteLine(banner == null ? "banner: gone" : $"banner: at ({position.x}, {position.y})");
 }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-	const BindingFlags Fields = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+	const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 	static readonly List<GameObject> built = new List<GameObject>();
 
 	public static void Boot()
@@ -66,6 +66,10 @@ public static class Scenes
 		Start();
 	}
 
+	// What each ranking row holds: its rank, name, score and uid texts, and its colour.
+	public static (string[] texts, Color color)[] Rows() => GameObject.Find("Content").GetChildren().Where(o => o.name == "Row")
+		.Select(r => (r.GetChildren().Select(t => t.GetComponent<Text>().text).ToArray(), r.GetComponent<Image>().color)).ToArray();
+
 	static GameObject Make(string name, GameObject parent = null, bool active = true)
 	{
 		var obj = new GameObject(name);
@@ -79,7 +83,7 @@ public static class Scenes
 	static void Add<T>(GameObject obj, params (string name, object value)[] fields) where T : Component, new()
 	{
 		var component = obj.AddComponent<T>();
-		foreach (var (name, value) in fields) typeof(T).GetField(name, Fields).SetValue(component, value);
+		foreach (var (name, value) in fields) typeof(T).GetField(name, Members).SetValue(component, value);
 	}
 
 	static void Start()
@@ -88,6 +92,6 @@ public static class Scenes
 		built.Clear();
 		foreach (var method in new[] { "Awake", "Start" })
 			foreach (var component in components.Where(c => c != null))
-				component.GetType().GetMethod(method, Fields)?.Invoke(component, null);
+				component.GetType().GetMethod(method, Members)?.Invoke(component, null);
 	}
 }

@@ -24,10 +24,8 @@ public class GameTests
 	static bool Shown(string name) => GameObject.Find(name).activeSelf;
 	static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
-	// Rank, name, score and uid of each row, with its colour; by default only the rows that hold a player.
-	static (string[] texts, Color color)[] Rows(bool all = false) => GameObject.Find("Content").GetChildren()
-		.Where(o => o.name == "Row").Select(r => (r.GetChildren().Select(t => t.GetComponent<Text>().text).ToArray(), r.GetComponent<Image>().color))
-		.Where(r => all || r.Item1[3] != "").ToArray();
+	// By default only the rows that hold a player.
+	static (string[] texts, Color color)[] Rows(bool all = false) => Scenes.Rows().Where(r => all || r.texts[3] != "").ToArray();
 
 	// A device of its own that signs up and sends its scores at game over.
 	static void Play(string name, params int[] scores)

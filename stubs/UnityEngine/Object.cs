@@ -10,6 +10,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
+		internal const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 		public string name;
 		internal bool destroyed;
 
@@ -75,8 +76,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value)
 		{
-			const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-			var receivers = components.Select(c => (c, m: c.GetType().GetMethod(methodName, flags))).Where(r => r.m != null).ToList();
+			var receivers = components.Select(c => (c, m: c.GetType().GetMethod(methodName, Members))).Where(r => r.m != null).ToList();
 			if (receivers.Count == 0) Debug.LogError($"SendMessage {methodName} has no receiver on {name}");
 			foreach (var (c, m) in receivers)
 			{
@@ -100,8 +100,7 @@ namespace UnityEngine
 			while (routine.MoveNext()) { }
 		}
 
-		public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)GetType()
-			.GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null));
+		public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Members).Invoke(this, null));
 	}
 
 	public class Transform : Component, IEnumerable
