@@ -229,6 +229,7 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
     {
 
         JSONObject result_list = new JSONObject(message).GetField("result");
+        if (result_list == null || result_list.GetField("self_order") == null) return;
         string result = result_list.GetField("self_order").GetField("rank").str;
 
         // GetRankingCallback compares rows against this ID to highlight the player's own row.
@@ -253,6 +254,7 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
     {
 
         JSONObject result_list = new JSONObject(message).GetField("result");
+        if (result_list == null || result_list.GetField("self_order") == null) return;
         string result = result_list.GetField("self_order").GetField("rank").str;
 
         PlayerPrefs.SetString("MYR", result);
