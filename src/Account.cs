@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class Account : UnityEngine.MonoBehaviour
+public class Account : MonoBehaviour
 {
 	public GameObject NameEditCanvas;
 
@@ -29,7 +29,7 @@ public class Account : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		base.StartCoroutine(this.ShowNameEdit());
+		StartCoroutine(this.ShowNameEdit());
 	}
 	void Start()
 	{
@@ -46,6 +46,5 @@ public class Account : UnityEngine.MonoBehaviour
 		this.titleObs.SetActive(false);
 		yield return new WaitForSeconds(0.5f);
 		this.NameEditCanvas.SetActive(true);
-		yield break;
 	}
 }

@@ -3,7 +3,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class EditOKButton : UnityEngine.MonoBehaviour
+public class EditOKButton : MonoBehaviour
 {
     public Text nameText;
     public GameObject NameEditCanvas;
@@ -30,7 +30,7 @@ public class EditOKButton : UnityEngine.MonoBehaviour
         // Empty input is ignored and the prompt stays open.
         if (nameText.text == string.Empty) return;
         //文字の判定
-        if (UnityEngine.Application.systemLanguage == SystemLanguage.Japanese)
+        if (Application.systemLanguage == SystemLanguage.Japanese)
         {
             // The ban check runs on the untrimmed text, so a banned word past the fifth character
             // still rejects.

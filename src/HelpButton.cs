@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class HelpButton : UnityEngine.MonoBehaviour
+public class HelpButton : MonoBehaviour
 {
 	public GameObject HelpPanel;
 

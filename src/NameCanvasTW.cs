@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class NameCanvasTW : UnityEngine.MonoBehaviour
+public class NameCanvasTW : MonoBehaviour
 {
     [SerializeField] GameObject JP;
     [SerializeField] GameObject TW;
