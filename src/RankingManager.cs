@@ -66,7 +66,7 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
     {
         // Slots are matched by exact object name. Index i must refer to the same row in all four
         // lists.
-        foreach (GameObject obj in Content.gameObject.GetChildren())
+        foreach (GameObject obj in Content.GetChildren())
         {
             switch (obj.name)
             {
@@ -91,7 +91,7 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
             // Index 0 shows "1位".
             rankList[i].GetComponent<Text>().text = (i + 1) + "位";
             nameList[i].GetComponent<Text>().text = "Player";
-            scoreList[i].GetComponent<Text>().text = "" + 0;
+            scoreList[i].GetComponent<Text>().text = "0";
         }
     }
 
@@ -228,14 +228,14 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
     void GetMyRankingCallback(string message)
     {
 
-        JSONObject result_list = new JSONObject(message).GetField("result");
-        if (result_list == null || result_list.GetField("self_order") == null) return;
-        string result = result_list.GetField("self_order").GetField("rank").str;
+        JSONObject result = new JSONObject(message).GetField("result");
+        if (result == null || result.GetField("self_order") == null) return;
+        string rank = result.GetField("self_order").GetField("rank").str;
 
         // GetRankingCallback compares rows against this ID to highlight the player's own row.
-        PlayerPrefs.SetString("USERID", "" + result_list.GetField("self_order").GetField("uid").str.Replace("\"", ""));
+        PlayerPrefs.SetString("USERID", result.GetField("self_order").GetField("uid").str.Replace("\"", ""));
 
-        PlayerPrefs.SetString("MYR", result);
+        PlayerPrefs.SetString("MYR", rank);
 
         // Repeats the same request; its callback only overwrites MYR.
         GetMyRankingDate2();
@@ -253,11 +253,11 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
     void GetMyRankingCallback2(string message)
     {
 
-        JSONObject result_list = new JSONObject(message).GetField("result");
-        if (result_list == null || result_list.GetField("self_order") == null) return;
-        string result = result_list.GetField("self_order").GetField("rank").str;
+        JSONObject result = new JSONObject(message).GetField("result");
+        if (result == null || result.GetField("self_order") == null) return;
+        string rank = result.GetField("self_order").GetField("rank").str;
 
-        PlayerPrefs.SetString("MYR", result);
+        PlayerPrefs.SetString("MYR", rank);
     }
 
     /// <summary>
@@ -271,8 +271,6 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
 		List<string> name = new List<string>();
 		List<string> score = new List<string>();
         List<string> ID = new List<string>();
-
-        var name1 = PlayerPrefs.GetString("USERNAME");
 
         // The status is compared as the string "0". Any other value leaves the displayed rows
         // unchanged.
