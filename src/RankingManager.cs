@@ -316,7 +316,7 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager> {
                 }
                 else
                 {
-                    scoreList[i].transform.parent.GetComponent<Image>().color = new Color(0,0,0,0);
+                    scoreList[i].transform.parent.GetComponent<Image>().color = Color.clear;
                 }
             }
         }
